@@ -2,7 +2,6 @@ using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using Asp.Versioning;
-using CYVITIX.Service.Base.Attributes;
 using CYVITIX.Service.Base.Controllers;
 using CYVITIX.Service.Base.Models.Responses;
 using CYVITIX.Service.Base.Services.Context;
