@@ -23,3 +23,8 @@ internal static class Gateway
         return client;
     }
 }
+
+/// <summary>
+/// The gateway's 200 body.
+/// </summary>
+public record Body<T>(T Data);

@@ -61,9 +61,7 @@ public class TranscriptionController : ApiController
         // The call context is built only after a client exists, from the caller's request data and
         // cancellation token.
         var context = ConfigureCallContext(_requestData, cancellationToken);
-        // A fixed non-empty call ID is sent, so the request never carries the empty value its
-        // model describes as the overall-health case.
-        var request = new TranscriptionHealthRequest { CallId = "health-check" };
+        var request = new TranscriptionHealthRequest { CallId = string.Empty };
 
         // The result is passed through as returned; any error it carries is left to FormatResponse
         // to render.
