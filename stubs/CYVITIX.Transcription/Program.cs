@@ -7,9 +7,11 @@ var builder = WebApplication.CreateBuilder(args);
 
 builder.Services.AddCodeFirstGrpc();
 builder.Services.AddSingleton<TranscriptionService>();
+builder.Services.AddSingleton<TranscriptionSettingsService>();
 
 var app = builder.Build();
 
 app.MapGrpcService<TranscriptionService>();
+app.MapGrpcService<TranscriptionSettingsService>();
 
 app.Run();
