@@ -32,14 +32,12 @@ public class TranscriptionController : ApiController
     /// <summary>
     /// Initialize a new instance with specified transcription service client
     /// </summary>
-    /// <param name="templateServiceServiceDiscovery">The transcription service discovery client</param>
+    /// <param name="transcriptionServiceDiscovery">The transcription service discovery client</param>
     /// <param name="logger">The logger instance</param>
     /// <param name="requestData">The request data context</param>
-    public TranscriptionController(IDiscoverableService<ITranscriptionService> templateServiceServiceDiscovery, ILogger<TranscriptionController> logger, IRequestData requestData) : base(logger)
+    public TranscriptionController(IDiscoverableService<ITranscriptionService> transcriptionServiceDiscovery, ILogger<TranscriptionController> logger, IRequestData requestData) : base(logger)
     {
-        // The constructor parameter name differs from the field, but it is the transcription
-        // discovery client.
-        _transcriptionServiceDiscovery = templateServiceServiceDiscovery;
+        _transcriptionServiceDiscovery = transcriptionServiceDiscovery;
         _requestData = requestData;
     }
 
